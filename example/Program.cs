@@ -31,6 +31,21 @@ namespace example
                     plugin.RetornaURLs(ref producao, ref homologacao);
                     resposta = "Versao: " + versao + "\nProducao: " + producao + "\nHomologacao: " + homologacao;
                     break;
+                case "enviar":
+                    plugin.BeltaroEnviarLoteRps(LePedido<nfsetipos.BeltaroEnviarLoteRpsEnvio>(args[1]), url, certificado, ref resposta);
+                    break;
+                case "enviarsincrono":
+                    plugin.BeltaroEnviarLoteRpsSincrono(LePedido<nfsetipos.BeltaroEnviarLoteRpsEnvio>(args[1]), url, certificado, 5, 1000, ref resposta);
+                    break;
+                case "consultarlote":
+                    plugin.BeltaroConsultarLoteRps(LePedido<nfsetipos.BeltaroConsultarLoteRpsEnvio>(args[1]), url, certificado, ref resposta);
+                    break;
+                case "consultarrps":
+                    plugin.BeltaroConsultarNfseRps(LePedido<nfsetipos.BeltaroConsultarNfseRpsEnvio>(args[1]), url, certificado, ref resposta);
+                    break;
+                case "cancelar":
+                    plugin.BeltaroCancelarNfse(LePedido<nfsetipos.BeltaroCancelarNfseEnvio>(args[1]), url, certificado, ref resposta);
+                    break;
                 case "consultarfaixa":
                     plugin.BeltaroConsultarNfse(LePedido<nfsetipos.BeltaroConsultarNfseEnvio>(args[1]), url, certificado, ref resposta);
                     break;

@@ -121,10 +121,142 @@ namespace plugins
 
 
         /// <summary>
-        /// Synchronous lot sending does nothing and leaves resposta unchanged.
+        /// Sends the lot and, when a Protocolo comes back, consults the lot up to tentativas times,
+        /// intervalo milliseconds apart, until the NFS-e comes back. resposta is the last reply.
         /// </summary>
         public void BeltaroEnviarLoteRpsSincrono(nfsetipos.BeltaroEnviarLoteRpsEnvio envio, string url, X509Certificate2 certificado, int tentativas, int intervalo, ref string resposta)
         {
+            BeltaroEnviarLoteRps(envio, url, certificado, ref resposta);
+
+            XmlDocument respEnvio = new XmlDocument();
+            respEnvio.LoadXml(resposta);
+            XmlNodeList protocolo = respEnvio.GetElementsByTagName("Protocolo", "*");
+            if (protocolo.Count == 0)
+                return;
+
+            nfsetipos.BeltaroConsultarLoteRpsEnvio consulta = new nfsetipos.BeltaroConsultarLoteRpsEnvio();
+            consulta.ConsultarLoteRpsEnvio = new nfsetipos.ConsultarLoteRpsEnvio();
+            consulta.ConsultarLoteRpsEnvio.Prestador = new nfsetipos.tcIdentificacaoPessoaEmpresa();
+            consulta.ConsultarLoteRpsEnvio.Prestador.CpfCnpj = envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj;
+            consulta.ConsultarLoteRpsEnvio.Prestador.InscricaoMunicipal = envio.EnviarLoteRpsEnvio.LoteRps.InscricaoMunicipal;
+            consulta.ConsultarLoteRpsEnvio.Protocolo = protocolo[0].InnerText;
+
+            for (int i = 0; i < tentativas; i++)
+            {
+                if (i > 0)
+                    System.Threading.Thread.Sleep(intervalo);
+                BeltaroConsultarLoteRps(consulta, url, certificado, ref resposta);
+                if (resposta.Contains("<CompNfse>"))
+                    return;
+            }
+        }
+
+        public void BeltaroEnviarLoteRps(nfsetipos.BeltaroEnviarLoteRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
+        {
+            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroEnviarLoteRps v2 29/01/2026");
+            // Each InfDeclaracaoPrestacaoServico is signed first, then the LoteRps that holds them.
+            String respPref = EnviaPedido(ConverteEnviarLoteRpsEnvio(envio), "http://www.giss.com.br/enviar-lote-rps-envio-v2_04.xsd",
+                                          new string[] { "InfDeclaracaoPrestacaoServico", "LoteRps" }, "RecepcionarLoteRps", url, certificado);
+            resposta = ConverteEnviarLoteRpsResposta(respPref);
+        }
+
+        public void BeltaroConsultarLoteRps(nfsetipos.BeltaroConsultarLoteRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
+        {
+            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroConsultarLoteRps v2 29/01/2026");
+            String respPref = EnviaPedido(ConverteConsultarLoteRpsEnvio(envio), "http://www.giss.com.br/consultar-lote-rps-envio-v2_04.xsd",
+                                          new string[0], "ConsultarLoteRps", url, certificado);
+            resposta = ConverteConsultarLoteRpsResposta(respPref, envio);
+        }
+
+        public void BeltaroConsultarNfseRps(nfsetipos.BeltaroConsultarNfseRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
+        {
+            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroConsultarNfseRps v2 29/01/2026");
+            String respPref = EnviaPedido(ConverteConsultarNfseRpsEnvio(envio), "http://www.giss.com.br/consultar-nfse-rps-envio-v2_04.xsd",
+                                          new string[0], "ConsultarNfsePorRps", url, certificado);
+            resposta = ConverteConsultarNfseRpsResposta(respPref, envio);
+        }
+
+        /// <summary>
+        /// The steps of BeltaroCancelarNfse for the other operations: serializes the converted
+        /// request, swaps the root's declarations, puts every element below the root's children
+        /// into tipos, signs each of tagsAssinadas by Id when there is a certificate, wraps it in
+        /// SOAP, sends it and cleans the reply up.
+        /// </summary>
+        private String EnviaPedido(object envioTrad, string namespaceRaiz, string[] tagsAssinadas, string operacao, string url, X509Certificate2 certificado)
+        {
+            Stream stream = new MemoryStream(512000);
+            XmlSerializer serial = new XmlSerializer(envioTrad.GetType());
+            serial.Serialize(stream, envioTrad);
+            stream.Seek(0, System.IO.SeekOrigin.Begin);
+            byte[] buffer = new byte[stream.Length];
+            stream.Read(buffer, 0, (int)stream.Length);
+            String arqEnvioTrad = System.Text.Encoding.UTF8.GetString(buffer);
+
+            nfsecomum.Log.WriteLine("ENVIO convertido\r\n" + arqEnvioTrad);
+
+            XmlDocument xml = new XmlDocument();
+            xml.LoadXml(arqEnvioTrad);
+            xml.DocumentElement.Attributes.RemoveAll();
+            xml.DocumentElement.SetAttribute("xmlns", namespaceRaiz);
+            xml.DocumentElement.SetAttribute("xmlns:tipos", "http://www.giss.com.br/tipos-v2_04.xsd");
+            xml.DocumentElement.SetAttribute("xmlns:dsig", "http://www.w3.org/2000/09/xmldsig#");
+            arqEnvioTrad = xml.OuterXml;
+
+            // The root's children stay in the root's namespace; every element below them gets
+            // the tipos prefix, by text as in BeltaroCancelarNfse.
+            HashSet<string> nomes = new HashSet<string>();
+            foreach (XmlNode no in xml.DocumentElement.SelectNodes("*/descendant::*"))
+            {
+                if (nomes.Add(no.LocalName))
+                    arqEnvioTrad = arqEnvioTrad.Replace("<" + no.LocalName + ">", "<tipos:" + no.LocalName + ">")
+                                               .Replace("<" + no.LocalName + " ", "<tipos:" + no.LocalName + " ")
+                                               .Replace("</" + no.LocalName + ">", "</tipos:" + no.LocalName + ">");
+            }
+
+            nfsecomum.Log.WriteLine("ENVIO Alterado\r\n" + arqEnvioTrad);
+            XmlDocument doc2 = new XmlDocument();
+            doc2.LoadXml(arqEnvioTrad);
+
+            if (certificado != null)
+            {
+                foreach (string tag in tagsAssinadas)
+                    AssinadorGiss.AssinadorGiss.AssinaXMLComNamespace(certificado, tag, "Id", null, ref doc2);
+                arqEnvioTrad = doc2.OuterXml;
+                arqEnvioTrad = arqEnvioTrad.Replace("<?xml version=\"1.0\"?>", "");
+            }
+
+            nfsecomum.Log.WriteLine("ENVIO assinado\r\n" + arqEnvioTrad);
+
+            String soap;
+            if (operacao == "ConsultarLoteRps")
+                soap = MontaSoapConsultarLoteRps(arqEnvioTrad);
+            else
+            {
+                soap = "<soapenv:Envelope xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:nfse=\"http://nfse.abrasf.org.br\">" +
+                           "<soapenv:Header/>" +
+                           "<soapenv:Body>" +
+                              "<nfse:" + operacao + "Request>" +
+                                 "<nfseCabecMsg><![CDATA[" + CABECALHO + "]]></nfseCabecMsg>" +
+                                 "<nfseDadosMsg><![CDATA[" + arqEnvioTrad + "]]></nfseDadosMsg>" +
+                              "</nfse:" + operacao + "Request>" +
+                           "</soapenv:Body>" +
+                       "</soapenv:Envelope>";
+                nfsecomum.Log.WriteLine("ENVELOPE SOAP\r\n" + soap);
+            }
+
+            System.Net.ServicePointManager.Expect100Continue = false;
+            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
+
+            String respPref = Transmite(url, certificado, operacao, soap);
+            nfsecomum.Log.WriteLine("Resposta Original: " + respPref);
+            respPref = respPref.Replace("&gt;&lt;/", "></").Replace("ns2:", "");
+            respPref = respPref.Replace("&gt;&lt;", "><");
+            respPref = respPref.Replace("&lt;/", "</");
+            respPref = respPref.Replace("&gt;", ">");
+            respPref = respPref.Replace("<S:Envelope xmlns:S=\"http://schemas.xmlsoap.org/soap/envelope/\"><S:Body><ConsultarLoteRpsResponse xmlns:ns2=\"http://nfse.abrasf.org.br\"><ConsultarLoteRpsResponse><outputXML>&lt;?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?>", "");
+            respPref = respPref.Replace("</outputXML></ConsultarLoteRpsResponse></ConsultarLoteRpsResponse></S:Body></S:Envelope>", "");
+            nfsecomum.Log.WriteLine("RESPOSTA RETIRANDO CARACTERES\r\n" + respPref);
+            return respPref;
         }
 
 

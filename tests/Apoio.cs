@@ -1,4 +1,10 @@
+using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using Xunit;
 
@@ -9,6 +15,41 @@ namespace tests
 {
     public static class Apoio
     {
+        // O certificado do prestador, feito aqui, e o substituto do web service GISS numa porta livre.
+        public static readonly X509Certificate2 Certificado = new CertificateRequest("CN=PRESTADOR DE TESTE", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+            .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+
+        private static string url;
+
+        public static string Url
+        {
+            get
+            {
+                if (url == null)
+                {
+                    int porta = PortaLivre();
+                    new webservice_giss.ServidorGiss(porta).Inicia();
+                    url = "http://127.0.0.1:" + porta + "/";
+                }
+                return url;
+            }
+        }
+
+        public static int PortaLivre()
+        {
+            TcpListener ouvinte = new TcpListener(IPAddress.Loopback, 0);
+            ouvinte.Start();
+            int porta = ((IPEndPoint)ouvinte.LocalEndpoint).Port;
+            ouvinte.Stop();
+            return porta;
+        }
+
+        // O texto do primeiro elemento tag da resposta.
+        public static string Valor(string xml, string tag)
+        {
+            return Regex.Match(xml, "<" + tag + ">([^<]*)</" + tag + ">").Groups[1].Value;
+        }
+
         // Lê um pedido de exemplo (example/*.xml) no tipo do integrador, como o exemplo faz.
         public static T LePedido<T>(string arquivo)
         {
