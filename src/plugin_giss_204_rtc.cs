@@ -56,15 +56,11 @@ namespace plugins
                     // quebra a linha nos ';' e armazena o resultado em uma matriz
                     string[] colunas = linha.Split(';');
                     // se por acaso esta coluna possuir menos elementos que o necessário ignora ela
-                    if (colunas.Length < 3)
+                    if (colunas.Length < 5)
                         continue;
                     // armazena os dados em uma variável do tipo País
                     Paises pais = new Paises();
                     pais.codigoBacen = colunas[0].Trim();
-                    // Only rows with at least three ';'-separated columns pass the check above,
-                    // yet the IBGE code is read from the fifth column. A row with three or four
-                    // columns throws IndexOutOfRangeException, which escapes CarregaPaises and
-                    // leaves listaPaises half filled.
                     pais.codigoIBGE = colunas[4].Trim().ToUpper();
                     // armazena esta variavel em uma pilha.
                     listaPaises.Add(pais);
@@ -561,7 +557,7 @@ namespace plugins
 
                 // MontaTrib runs first and throws when IBSCBS is missing, so MontaIBSCBS never
                 // sees a null IBSCBS from this path.
-                destVal = MontaTrib(orig, origInfDecPrestServ, destVal);
+                destVal = MontaTrib(orig, origInfDecPrestServ, destVal, i);
 
                 destVal = MontaIBSCBS(origInfDecPrestServ, destVal);
 
@@ -694,7 +690,7 @@ namespace plugins
         /// Builds the federal PIS/COFINS block and the total-tax block. It requires IBSCBS on the
         /// source; without gIBSCBS nothing is added.
         /// </summary>
-        private tcValoresDeclaracaoServico MontaTrib(nfsetipos.BeltaroEnviarLoteRpsEnvio envio, nfsetipos.tcInfDeclaracaoPrestacaoServico declaracaoOrig, tcValoresDeclaracaoServico valoresDest)
+        private tcValoresDeclaracaoServico MontaTrib(nfsetipos.BeltaroEnviarLoteRpsEnvio envio, nfsetipos.tcInfDeclaracaoPrestacaoServico declaracaoOrig, tcValoresDeclaracaoServico valoresDest, int indiceRps)
         {
             if(declaracaoOrig.IBSCBS == null)
                 throw new System.ArgumentException("Dados da Reforma Tributária não informados: IBSCBS");
@@ -793,17 +789,17 @@ namespace plugins
 
             // MANIPULANDO TOTAIS TRIBUTOS.
             trib.totTrib = new TCTribTotal();
-            valoresDest = MontaTribTotTrib(envio, declaracaoOrig, valoresDest);
+            valoresDest = MontaTribTotTrib(envio, declaracaoOrig, valoresDest, indiceRps);
 
             return valoresDest;
         }
 
         /// <summary>
         /// Fills the total-tax percentages, except for Simples Nacional providers, which get an
-        /// empty item. The percentages are read from the first service complement only, whatever
-        /// RPS is being converted.
+        /// empty item. The percentages are read from the service complement of the RPS being
+        /// converted, at the RPS's index in the lot.
         /// </summary>
-        private tcValoresDeclaracaoServico MontaTribTotTrib(nfsetipos.BeltaroEnviarLoteRpsEnvio envio, nfsetipos.tcInfDeclaracaoPrestacaoServico declaracaoOrig, tcValoresDeclaracaoServico valoresDest)
+        private tcValoresDeclaracaoServico MontaTribTotTrib(nfsetipos.BeltaroEnviarLoteRpsEnvio envio, nfsetipos.tcInfDeclaracaoPrestacaoServico declaracaoOrig, tcValoresDeclaracaoServico valoresDest, int indiceRps)
         {
             // se for simples nao calcula os impostos...
             if (declaracaoOrig.OptanteSimplesNacional == 1)
@@ -814,10 +810,10 @@ namespace plugins
             valoresDest.trib.totTrib.Item = new TCTribTotalPercent();
             TCTribTotalPercent result = (TCTribTotalPercent)valoresDest.trib.totTrib.Item;
 
-            // This throws when ComplementoServicos is empty or its first IBSCBS is null.
-            if (envio.ComplementoServicos[0].Servico.IBSCBS.gIBSCBS != null)
+            // This throws when the RPS has no complement or its IBSCBS is null.
+            if (envio.ComplementoServicos[indiceRps].Servico.IBSCBS.gIBSCBS != null)
             {
-                nfsetipos.tcGIBSCBSServico gibscbs = envio.ComplementoServicos[0].Servico.IBSCBS.gIBSCBS;
+                nfsetipos.tcGIBSCBSServico gibscbs = envio.ComplementoServicos[indiceRps].Servico.IBSCBS.gIBSCBS;
 
                 decimal? pTotTrib = 0;
 
@@ -1041,9 +1037,8 @@ namespace plugins
                         {
                             listaMsgRetorno = listaMsgRetorno + "<MensagemRetorno><Codigo>" + arq.ChildNodes.Item(0).InnerText + "</Codigo>" +
                                 "<Mensagem>" + arq.ChildNodes.Item(1).InnerText + "</Mensagem>";
-                            // Each message needs at least three child nodes, or Item(2) returns
-                            // null and the exception falls to the catch.
-                            if ((arq.ChildNodes.Item(2).InnerText != null) && (arq.ChildNodes.Item(2).InnerText != ""))
+                            // Correcao is optional: a message without it has no third child node.
+                            if ((arq.ChildNodes.Item(2) != null) && (arq.ChildNodes.Item(2).InnerText != ""))
                             {
                                 listaMsgRetorno += "<Correcao>" + arq.ChildNodes.Item(2).InnerText + "</Correcao>";
                             }
@@ -1191,7 +1186,7 @@ namespace plugins
                     }
                     else
                     {
-                        XmlNodeList mensagemRetorno = origXml.GetElementsByTagName("ListaMensagemRetorno", "*");
+                        XmlNodeList mensagemRetorno = origXml.GetElementsByTagName("MensagemRetorno", "*");
                         XmlNodeList codigo = origXml.GetElementsByTagName("Codigo", "*");
                         // This throws when the reply holds no Codigo element. The exception is
                         // caught below and turned into the generic E99 message.
@@ -1199,16 +1194,17 @@ namespace plugins
                         
 
                         String listaMsgRetorno = "";
-                        // Every message uses the code of the first Codigo, and the text of the
-                        // first child of each ListaMensagemRetorno.
+                        // Each MensagemRetorno gives its own Codigo (first child) and Mensagem
+                        // (second child).
                         foreach (XmlNode msg in mensagemRetorno)
                         {
+                            codigoAux = msg.ChildNodes.Item(0).InnerText;
                             if (codigoAux == null || codigoAux.Equals(""))
                             {
                                 codigoAux = "E99";
                             }
                             listaMsgRetorno = listaMsgRetorno + "<MensagemRetorno><Codigo>" + codigoAux + "</Codigo>" +
-                            "<Mensagem>" + msg.ChildNodes.Item(0).InnerText + "</Mensagem></MensagemRetorno>";
+                            "<Mensagem>" + msg.ChildNodes.Item(1).InnerText + "</Mensagem></MensagemRetorno>";
                         }
                         resposta = "<CancelarNfseResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + listaMsgRetorno + "</ListaMensagemRetorno></CancelarNfseResposta>";
                     }
@@ -1483,11 +1479,11 @@ namespace plugins
 
             try
             {
-                // The RPS number comes from a local file, lotes\<CNPJ>.<first NFS-e number>. Its
+                // The RPS number comes from a local file, lotes/<CNPJ>.<first NFS-e number>. Its
                 // first line is read as the RPS number, and a missing file lands in the catch as
                 // E99.
                 string idEnvio = envio.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.Item + "." + envio.ConsultarNfseFaixaEnvio.Faixa.NumeroNfseInicial;
-                StreamReader arqEnvio = new System.IO.StreamReader("lotes\\" + idEnvio);
+                StreamReader arqEnvio = new System.IO.StreamReader(Path.Combine("lotes", idEnvio));
                 string NumeroRps = arqEnvio.ReadLine();
                 string valorRps = arqEnvio.ReadLine();
                 XmlDocument respPrefeitura = new XmlDocument();
@@ -1549,13 +1545,13 @@ namespace plugins
                         }
                         XmlNodeList codigo = respPrefeitura.GetElementsByTagName("Codigo", "*");
                         XmlNodeList mensagem = respPrefeitura.GetElementsByTagName("Mensagem", "*");
-                        XmlNodeList correcao = respPrefeitura.GetElementsByTagName("Correcao", "*");
-                        // Code, message and correction are paired by index. A message without
-                        // Correcao makes correcao[i] out of range.
+                        // Code and message are paired by index; the correction is read from the
+                        // code's own message, and is empty where that message has none.
                         for (int i = 0; i < codigo.Count; i++)
                         {
+                            XmlNodeList correcao = ((XmlElement)codigo[i].ParentNode).GetElementsByTagName("Correcao", "*");
                             respListaMsgRetorno = respListaMsgRetorno + "<MensagemRetorno><Codigo>" + codigo[i].InnerText + "</Codigo>" +
-                                "<Mensagem>" + mensagem[i].InnerText + "</Mensagem><Correcao>" + correcao[i].InnerText + "</Correcao></MensagemRetorno>";
+                                "<Mensagem>" + mensagem[i].InnerText + "</Mensagem><Correcao>" + (correcao.Count > 0 ? correcao[0].InnerText : "") + "</Correcao></MensagemRetorno>";
                             nfsecomum.Log.WriteLine("RESP " + respListaMsgRetorno);
                         }
                     }

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using Xunit;
@@ -42,6 +43,24 @@ namespace tests
             int porta = ((IPEndPoint)ouvinte.LocalEndpoint).Port;
             ouvinte.Stop();
             return porta;
+        }
+
+        // Um servidor que dá uma só resposta, para as respostas que o substituto do web service não dá.
+        public static string UmaResposta(string resposta)
+        {
+            string endereco = "http://127.0.0.1:" + PortaLivre() + "/";
+            HttpListener ouvinte = new HttpListener();
+            ouvinte.Prefixes.Add(endereco);
+            ouvinte.Start();
+            ouvinte.BeginGetContext(pedido =>
+            {
+                HttpListenerContext contexto = ouvinte.EndGetContext(pedido);
+                byte[] buffer = Encoding.UTF8.GetBytes(resposta);
+                contexto.Response.OutputStream.Write(buffer, 0, buffer.Length);
+                contexto.Response.Close();
+                ouvinte.Close();
+            }, null);
+            return endereco;
         }
 
         // O texto do primeiro elemento tag da resposta.

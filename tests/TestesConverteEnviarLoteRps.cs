@@ -55,6 +55,20 @@ namespace tests
         }
 
         [Fact]
+        public void TotaisDeTributos_de_cada_rps_vem_do_seu_complemento()
+        {
+            var lote = Apoio.Lote();
+            var segundo = Apoio.Lote();
+            segundo.ComplementoServicos[0].Servico.IBSCBS.gIBSCBS.gIBSMun.pIBSMun = 0.10m;
+            lote.EnviarLoteRpsEnvio.LoteRps.QuantidadeRps = 2;
+            lote.EnviarLoteRpsEnvio.LoteRps.ListaRps = new[] { lote.EnviarLoteRpsEnvio.LoteRps.ListaRps[0], segundo.EnviarLoteRpsEnvio.LoteRps.ListaRps[0] };
+            lote.ComplementoServicos = new[] { lote.ComplementoServicos[0], segundo.ComplementoServicos[0] };
+
+            Assert.Equal("0.05", ((TCTribTotalPercent)Valores(lote, 0).trib.totTrib.Item).pTotTribMun);
+            Assert.Equal("0.10", ((TCTribTotalPercent)Valores(lote, 1).trib.totTrib.Item).pTotTribMun);
+        }
+
+        [Fact]
         public void GrupoIBSCBS_copia_o_pedido_e_usa_os_padroes()
         {
             var lote = Apoio.Lote();

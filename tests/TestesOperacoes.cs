@@ -55,6 +55,17 @@ namespace tests
         }
 
         [Fact]
+        public void EnviarLoteRps_devolve_as_mensagens_do_servico()
+        {
+            string resposta = "";
+            plugin.BeltaroEnviarLoteRps(Apoio.Lote(), Apoio.UmaResposta("<EnviarLoteRpsResposta><ListaMensagemRetorno><MensagemRetorno><Codigo>E10</Codigo><Mensagem>RPS já informado.</Mensagem></MensagemRetorno></ListaMensagemRetorno></EnviarLoteRpsResposta>"), null, ref resposta);
+            Assert.Equal("<EnviarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno><MensagemRetorno><Codigo>E10</Codigo><Mensagem>RPS já informado.</Mensagem></MensagemRetorno></ListaMensagemRetorno></EnviarLoteRpsResposta>", resposta);
+
+            plugin.BeltaroEnviarLoteRps(Apoio.Lote(), Apoio.UmaResposta("<Erro><CodigoErro>E5</CodigoErro><MensagemErro>Falha no lote.</MensagemErro></Erro>"), null, ref resposta);
+            Assert.Contains("<MensagemRetorno><Codigo>E5</Codigo><Mensagem>Falha no lote.</Mensagem></MensagemRetorno>", resposta);
+        }
+
+        [Fact]
         public void EnviarLoteRpsSincrono_devolve_a_nfse_do_lote()
         {
             string resposta = Emite("301");
@@ -115,6 +126,16 @@ namespace tests
             string numeroNfse = Apoio.Valor(Emite("501"), "Numero");
             string resposta = Cancela(numeroNfse, Apoio.Certificado);
             Assert.Contains("<RetCancelamento><NfseCancelamento versao=\"2.01\"><Confirmacao><Pedido><InfPedidoCancelamento><IdentificacaoNfse><Numero>" + numeroNfse + "</Numero>", resposta);
+        }
+
+        [Fact]
+        public void CancelarNfse_sem_assinatura_ou_ja_cancelada_devolve_a_mensagem()
+        {
+            string numeroNfse = Apoio.Valor(Emite("601"), "Numero");
+            Assert.Contains("<MensagemRetorno><Codigo>E160</Codigo><Mensagem>Documento sem assinatura.</Mensagem></MensagemRetorno>", Cancela(numeroNfse, null));
+
+            Cancela(numeroNfse, Apoio.Certificado);
+            Assert.Contains("<MensagemRetorno><Codigo>E79</Codigo><Mensagem>NFS-e " + numeroNfse + " já está cancelada.</Mensagem></MensagemRetorno>", Cancela(numeroNfse, Apoio.Certificado));
         }
     }
 }
