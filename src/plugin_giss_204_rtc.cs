@@ -572,7 +572,8 @@ namespace plugins
                 if (origInfDecPrestServ.Servico.CodigoNbs != null)
                     destServ.CodigoNbs = origInfDecPrestServ.Servico.CodigoNbs;
                 // nao pode ter ponto... retira caso venha algo
-                destServ.CodigoNbs = destServ.CodigoNbs.Replace(".", "");
+                if (destServ.CodigoNbs != null)
+                    destServ.CodigoNbs = destServ.CodigoNbs.Replace(".", "");
                 destServ.CodigoCnaeSpecified = origServ.CodigoCnaeSpecified;
                 destServ.CodigoCnae = origServ.CodigoCnae;
                 destServ.CodigoTributacaoMunicipio = origServ.CodigoTributacaoMunicipio;
@@ -1228,6 +1229,7 @@ namespace plugins
         {
             string NumeroNota = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.Numero;
             string CNPJPrestador = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.Item;
+            string tagCpfCnpj = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? "Cnpj" : "Cpf";
             // DataHora is the local clock at the moment the reply is converted, not a time sent
             // back by the service.
             string dataHora = System.DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
@@ -1240,12 +1242,12 @@ namespace plugins
                                                 "<IdentificacaoNfse>" +
                                                     "<Numero>" + NumeroNota + "</Numero>" +
                                                     "<CpfCnpj>" +
-                                                        "<Cnpj>" + CNPJPrestador + "</Cnpj>" +
+                                                        "<" + tagCpfCnpj + ">" + CNPJPrestador + "</" + tagCpfCnpj + ">" +
                                                     "</CpfCnpj>" +
                                                     "<InscricaoMunicipal>" + envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.InscricaoMunicipal + "</InscricaoMunicipal>" +
                                                     "<CodigoMunicipio>" + envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CodigoMunicipio.ToString() + "</CodigoMunicipio>" +
                                                 "</IdentificacaoNfse>" +
-                                                "<CodigoCancelamento>2</CodigoCancelamento>" +
+                                                "<CodigoCancelamento>" + envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.CodigoCancelamento + "</CodigoCancelamento>" +
                                             "</InfPedidoCancelamento>" +
                                         "</Pedido>" +
                                         "<DataHora>" + dataHora + "</DataHora>" +
@@ -1486,6 +1488,7 @@ namespace plugins
                 StreamReader arqEnvio = new System.IO.StreamReader(Path.Combine("lotes", idEnvio));
                 string NumeroRps = arqEnvio.ReadLine();
                 string valorRps = arqEnvio.ReadLine();
+                arqEnvio.Close();
                 XmlDocument respPrefeitura = new XmlDocument();
                 XmlNodeList resp = null;
                 XmlNodeList respDataLote = null;

@@ -143,6 +143,9 @@ namespace tests
 
             Apoio.Declaracao(lote).Servico.CodigoNbs = null;
             Assert.Equal("101011100", plugin.ConverteEnviarLoteRpsEnvio(lote).LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Servico.CodigoNbs);
+
+            lote.ComplementoServicos[0].Campos = null;
+            Assert.Null(plugin.ConverteEnviarLoteRpsEnvio(lote).LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Servico.CodigoNbs);
         }
 
         [Fact]
