@@ -295,24 +295,24 @@ namespace plugins
             XmlNamespaceManager manager = new XmlNamespaceManager(xml.NameTable);
             manager.AddNamespace("ns", "http://www.abrasf.org.br/nfse.xsd");
             manager.AddNamespace("tipos", "http://www.giss.com.br/tipos-v2_04.xsd");
-            XmlNode envConsulta = xml.DocumentElement;
+            XmlNode envCancelamento = xml.DocumentElement;
             // Every attribute the serializer put on the root, including xsi/xsd and its default
             // namespace, is removed. Only the three declarations below are kept. The root
             // element's own namespace does not change in the DOM; only the declarations written by
             // OuterXml change.
-            envConsulta.Attributes.RemoveAll();
+            envCancelamento.Attributes.RemoveAll();
 
-            XmlAttribute attrLoteRps = xml.CreateAttribute("xmlns");
+            XmlAttribute attrCancelamento = xml.CreateAttribute("xmlns");
             XmlAttribute attrTipos = xml.CreateAttribute("xmlns:tipos");
             XmlAttribute attrSigno = xml.CreateAttribute("xmlns:dsig");
 
-            attrLoteRps.Value = "http://www.giss.com.br/cancelar-nfse-envio-v2_04.xsd";
+            attrCancelamento.Value = "http://www.giss.com.br/cancelar-nfse-envio-v2_04.xsd";
             attrTipos.Value = "http://www.giss.com.br/tipos-v2_04.xsd";
             attrSigno.Value = "http://www.w3.org/2000/09/xmldsig#";
 
-            envConsulta.Attributes.Append(attrLoteRps);
-            envConsulta.Attributes.Append(attrTipos);
-            envConsulta.Attributes.Append(attrSigno);
+            envCancelamento.Attributes.Append(attrCancelamento);
+            envCancelamento.Attributes.Append(attrTipos);
+            envCancelamento.Attributes.Append(attrSigno);
 
             arqEnvioTrad = xml.OuterXml;
 
@@ -996,7 +996,7 @@ namespace plugins
             string resposta = "";
             XmlDocument origXml = new XmlDocument();
             XmlNodeList dataRecebimentoLote = null;
-            XmlNodeList numeroProtocolo = null;
+            XmlNodeList mensagemRetorno = null;
             XmlNodeList arqMensagemErro = null;
             XmlNodeList codigoErro = null;
             XmlNodeList correcaoErro = null;
@@ -1007,9 +1007,7 @@ namespace plugins
             {
                 origXml.LoadXml(resposta);
                 dataRecebimentoLote = origXml.GetElementsByTagName("DataRecebimento", "*");
-                // In spite of the variable name, this list holds MensagemRetorno elements, not a
-                // protocol number.
-                numeroProtocolo = origXml.GetElementsByTagName("MensagemRetorno", "*");
+                mensagemRetorno = origXml.GetElementsByTagName("MensagemRetorno", "*");
                 codigoErro = origXml.GetElementsByTagName("CodigoErro", "*");
                 arqMensagemErro = origXml.GetElementsByTagName("MensagemErro", "*");
                 correcaoErro = origXml.GetElementsByTagName("Correcao", "*");
@@ -1030,18 +1028,18 @@ namespace plugins
                 }
                 else
                 {
-                    if (numeroProtocolo != null && numeroProtocolo.Count > 0)
+                    if (mensagemRetorno != null && mensagemRetorno.Count > 0)
                     {
-                        numeroProtocolo = origXml.GetElementsByTagName("MensagemRetorno", "*");
+                        mensagemRetorno = origXml.GetElementsByTagName("MensagemRetorno", "*");
                         string listaMsgRetorno = "";
-                        foreach (XmlNode arq in numeroProtocolo)
+                        foreach (XmlNode msg in mensagemRetorno)
                         {
-                            listaMsgRetorno = listaMsgRetorno + "<MensagemRetorno><Codigo>" + arq.ChildNodes.Item(0).InnerText + "</Codigo>" +
-                                "<Mensagem>" + arq.ChildNodes.Item(1).InnerText + "</Mensagem>";
+                            listaMsgRetorno = listaMsgRetorno + "<MensagemRetorno><Codigo>" + msg.ChildNodes.Item(0).InnerText + "</Codigo>" +
+                                "<Mensagem>" + msg.ChildNodes.Item(1).InnerText + "</Mensagem>";
                             // Correcao is optional: a message without it has no third child node.
-                            if ((arq.ChildNodes.Item(2) != null) && (arq.ChildNodes.Item(2).InnerText != ""))
+                            if ((msg.ChildNodes.Item(2) != null) && (msg.ChildNodes.Item(2).InnerText != ""))
                             {
-                                listaMsgRetorno += "<Correcao>" + arq.ChildNodes.Item(2).InnerText + "</Correcao>";
+                                listaMsgRetorno += "<Correcao>" + msg.ChildNodes.Item(2).InnerText + "</Correcao>";
                             }
                             listaMsgRetorno += "</MensagemRetorno>";
                         }
@@ -1228,7 +1226,7 @@ namespace plugins
         public string MontaRetCancelamento (string respPrefeitura, nfsetipos.BeltaroCancelarNfseEnvio envio)
         {
             string NumeroNota = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.Numero;
-            string CNPJPrestador = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.Item;
+            string CpfCnpjPrestador = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.Item;
             string tagCpfCnpj = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? "Cnpj" : "Cpf";
             // DataHora is the local clock at the moment the reply is converted, not a time sent
             // back by the service.
@@ -1242,7 +1240,7 @@ namespace plugins
                                                 "<IdentificacaoNfse>" +
                                                     "<Numero>" + NumeroNota + "</Numero>" +
                                                     "<CpfCnpj>" +
-                                                        "<" + tagCpfCnpj + ">" + CNPJPrestador + "</" + tagCpfCnpj + ">" +
+                                                        "<" + tagCpfCnpj + ">" + CpfCnpjPrestador + "</" + tagCpfCnpj + ">" +
                                                     "</CpfCnpj>" +
                                                     "<InscricaoMunicipal>" + envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.InscricaoMunicipal + "</InscricaoMunicipal>" +
                                                     "<CodigoMunicipio>" + envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CodigoMunicipio.ToString() + "</CodigoMunicipio>" +
@@ -1359,12 +1357,12 @@ namespace plugins
                     if (resp.Count > 0)
                     {
                         nfsecomum.Log.WriteLine("Erro consultar lotes");
-                        XmlNodeList codigo = respPrefeitura.GetElementsByTagName("Mensagem", "*");
+                        XmlNodeList mensagem = respPrefeitura.GetElementsByTagName("Mensagem", "*");
                         XmlNodeList situacao = respPrefeitura.GetElementsByTagName("Situacao", "*");
                         // Situacao falls back to "1" when the reply has none.
                         respSituacao = (situacao.Count > 0) ? situacao[0].InnerText : "1";
                         respListaMsgRetorno = "<MensagemRetorno><Codigo>E97</Codigo>" +
-                        "<Mensagem>" + codigo[0].InnerText +
+                        "<Mensagem>" + mensagem[0].InnerText +
                             "</Mensagem><Correcao>Verficiar Log do integrador para identificar erro.</Correcao>" +
                                 "</MensagemRetorno>";
                     }
