@@ -149,7 +149,7 @@ namespace plugins
 
         public void BeltaroEnviarLoteRps(nfsetipos.BeltaroEnviarLoteRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroEnviarLoteRps v2 29/01/2026");
+            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroEnviarLoteRps " + VERSAO);
             // Each InfDeclaracaoPrestacaoServico is signed first, then the LoteRps that holds them.
             String respPref = EnviaPedido(ConverteEnviarLoteRpsEnvio(envio), "http://www.giss.com.br/enviar-lote-rps-envio-v2_04.xsd",
                                           new string[] { "InfDeclaracaoPrestacaoServico", "LoteRps" }, "RecepcionarLoteRps", url, certificado);
@@ -158,7 +158,7 @@ namespace plugins
 
         public void BeltaroConsultarLoteRps(nfsetipos.BeltaroConsultarLoteRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroConsultarLoteRps v2 29/01/2026");
+            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroConsultarLoteRps " + VERSAO);
             String respPref = EnviaPedido(ConverteConsultarLoteRpsEnvio(envio), "http://www.giss.com.br/consultar-lote-rps-envio-v2_04.xsd",
                                           new string[0], "ConsultarLoteRps", url, certificado);
             resposta = ConverteConsultarLoteRpsResposta(respPref, envio);
@@ -166,7 +166,7 @@ namespace plugins
 
         public void BeltaroConsultarNfseRps(nfsetipos.BeltaroConsultarNfseRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroConsultarNfseRps v2 29/01/2026");
+            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroConsultarNfseRps " + VERSAO);
             String respPref = EnviaPedido(ConverteConsultarNfseRpsEnvio(envio), "http://www.giss.com.br/consultar-nfse-rps-envio-v2_04.xsd",
                                           new string[0], "ConsultarNfsePorRps", url, certificado);
             resposta = ConverteConsultarNfseRpsResposta(respPref, envio);
@@ -258,7 +258,7 @@ namespace plugins
 
         public void BeltaroConsultarNfse(nfsetipos.BeltaroConsultarNfseEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-             nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroConsultarNfse v2 29/01/2026");
+             nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroConsultarNfse " + VERSAO);
 
             resposta = nfsecomum.Rotinas.OperacaoNaoImplementada("ConsultarNfseFaixa");
         }
@@ -269,7 +269,7 @@ namespace plugins
         /// </summary>
         public void BeltaroCancelarNfse(nfsetipos.BeltaroCancelarNfseEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
         {
-            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroCancelarNfse v2 29/01/2026");
+            nfsecomum.Log.WriteLine("plugin_giss_204_rtc BeltaroCancelarNfse " + VERSAO);
             CancelarNfseEnvio envioTrad;
 
             envioTrad = ConverteCancelarNfseEnvio(envio);
@@ -369,7 +369,7 @@ namespace plugins
                        "<soapenv:Header/>" +
                        "<soapenv:Body>" +
                           "<nfse:CancelarNfseRequest>" +
-                             "<nfseCabecMsg><![CDATA[<cabecalho versao=\"2.04\" xmlns=\"http://www.giss.com.br/cabecalho-v2_04.xsd\"><versaoDados>2.04</versaoDados></cabecalho>]]></nfseCabecMsg>" +
+                             "<nfseCabecMsg><![CDATA[" + CABECALHO + "]]></nfseCabecMsg>" +
                              "<nfseDadosMsg><![CDATA[" + arqEnvioTrad + "]]></nfseDadosMsg>" +
                           "</nfse:CancelarNfseRequest>" +
                        "</soapenv:Body>" +
@@ -430,7 +430,7 @@ namespace plugins
                 {
                     CpfCnpj = new nfse_giss_204_rtc.tcCpfCnpj
                     {
-                        ItemElementName = (ItemChoiceType1)(orig.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? 0 : 1),
+                        ItemElementName = orig.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? ItemChoiceType1.Cnpj : ItemChoiceType1.Cpf,
                         Item = orig.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item
                     },
                     InscricaoMunicipal = orig.EnviarLoteRpsEnvio.LoteRps.InscricaoMunicipal,
@@ -598,7 +598,7 @@ namespace plugins
                 destInfDecPrestServ.Prestador = new tcIdentificacaoPessoaEmpresa();
                 destInfDecPrestServ.Prestador.CpfCnpj = new tcCpfCnpj();
 
-                destInfDecPrestServ.Prestador.CpfCnpj.ItemElementName = (ItemChoiceType1)(origInfDecPrestServ.Prestador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? 0 : 1);
+                destInfDecPrestServ.Prestador.CpfCnpj.ItemElementName = origInfDecPrestServ.Prestador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? ItemChoiceType1.Cnpj : ItemChoiceType1.Cpf;
                 destInfDecPrestServ.Prestador.CpfCnpj.Item = origInfDecPrestServ.Prestador.CpfCnpj.Item;
                 destInfDecPrestServ.Prestador.InscricaoMunicipal = origInfDecPrestServ.Prestador.InscricaoMunicipal;
 
@@ -615,7 +615,7 @@ namespace plugins
                         if ((origTomador.IdentificacaoTomador.CpfCnpj != null))
                         {
                             destTomador.IdentificacaoTomador.CpfCnpj = new tcCpfCnpj();
-                            destTomador.IdentificacaoTomador.CpfCnpj.ItemElementName = (ItemChoiceType1)(origTomador.IdentificacaoTomador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? 0 : 1);
+                            destTomador.IdentificacaoTomador.CpfCnpj.ItemElementName = origTomador.IdentificacaoTomador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? ItemChoiceType1.Cnpj : ItemChoiceType1.Cpf;
                             destTomador.IdentificacaoTomador.CpfCnpj.Item = origTomador.IdentificacaoTomador.CpfCnpj.Item;
                         }
 
@@ -869,7 +869,7 @@ namespace plugins
             // indFinal = 1 - sim, consumidor final.
             valoresDest.IBSCBS.indFinal = TSRTCIndFinal.Item0;
             // Only "0" gives indFinal 0. Any other value, including null, gives 1.
-            valoresDest.IBSCBS.indFinal = (TSRTCIndFinal)(Convert.ToInt64(declaracaoOrig.IBSCBS.indFinal == "0" ? "0" : "1"));
+            valoresDest.IBSCBS.indFinal = declaracaoOrig.IBSCBS.indFinal == "0" ? TSRTCIndFinal.Item0 : TSRTCIndFinal.Item1;
 
             // indicador de operacao = 000001
             valoresDest.IBSCBS.cIndOp = declaracaoOrig.IBSCBS.cIndOp;
@@ -1001,7 +1001,7 @@ namespace plugins
             XmlNodeList codigoErro = null;
             XmlNodeList correcaoErro = null;
 
-            resposta = orig.ToString();
+            resposta = orig;
 
             try
             {
@@ -1083,7 +1083,7 @@ namespace plugins
             // Namespace: http://www.abrasf.org.br/nfse.xsd
             dest.Prestador = new nfse_giss_204_rtc.tcIdentificacaoPessoaEmpresa();
             dest.Prestador.CpfCnpj = new nfse_giss_204_rtc.tcCpfCnpj();
-            dest.Prestador.CpfCnpj.ItemElementName = (ItemChoiceType1)(orig.ConsultarLoteRpsEnvio.Prestador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? 0 : 1);
+            dest.Prestador.CpfCnpj.ItemElementName = orig.ConsultarLoteRpsEnvio.Prestador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? ItemChoiceType1.Cnpj : ItemChoiceType1.Cpf;
             dest.Prestador.CpfCnpj.Item = orig.ConsultarLoteRpsEnvio.Prestador.CpfCnpj.Item;
             dest.Prestador.InscricaoMunicipal = orig.ConsultarLoteRpsEnvio.Prestador.InscricaoMunicipal;
 
@@ -1099,7 +1099,7 @@ namespace plugins
             //Prestador
             dest.Prestador = new tcIdentificacaoPessoaEmpresa();
             dest.Prestador.CpfCnpj = new tcCpfCnpj();
-            dest.Prestador.CpfCnpj.ItemElementName = (ItemChoiceType1)(orig.ConsultarNfseRpsEnvio.Prestador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? 0 : 1);
+            dest.Prestador.CpfCnpj.ItemElementName = orig.ConsultarNfseRpsEnvio.Prestador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? ItemChoiceType1.Cnpj : ItemChoiceType1.Cpf;
             dest.Prestador.CpfCnpj.Item = orig.ConsultarNfseRpsEnvio.Prestador.CpfCnpj.Item;
             dest.Prestador.InscricaoMunicipal = orig.ConsultarNfseRpsEnvio.Prestador.InscricaoMunicipal;
 
@@ -1117,7 +1117,7 @@ namespace plugins
 
             dest.Prestador = new tcIdentificacaoPessoaEmpresa();
             dest.Prestador.CpfCnpj = new tcCpfCnpj();
-            dest.Prestador.CpfCnpj.ItemElementName = (ItemChoiceType1)(orig.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? 0 : 1);
+            dest.Prestador.CpfCnpj.ItemElementName = orig.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? ItemChoiceType1.Cnpj : ItemChoiceType1.Cpf;
             dest.Prestador.CpfCnpj.Item = orig.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.Item;
             dest.Prestador.InscricaoMunicipal = orig.ConsultarNfseFaixaEnvio.Prestador.InscricaoMunicipal;
 
@@ -1150,7 +1150,7 @@ namespace plugins
             dest.Pedido.InfPedidoCancelamento.Id = orig.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.Id;
             dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse = new tcIdentificacaoNfse();
             dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj = new tcCpfCnpj();
-            dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.ItemElementName = (ItemChoiceType1)(orig.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? 0 : 1);
+            dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.ItemElementName = orig.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? ItemChoiceType1.Cnpj : ItemChoiceType1.Cpf;
             dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.Item = orig.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.Item;
             dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.InscricaoMunicipal = orig.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.InscricaoMunicipal;
             dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.Numero = numero;
@@ -1171,7 +1171,7 @@ namespace plugins
                 XmlDocument origXml = new XmlDocument();
 
                 XmlNodeList resp = null;
-                origXml.LoadXml(orig.ToString());
+                origXml.LoadXml(orig);
                 {
                     // Any element named Numero in any namespace counts as success. The
                     // confirmation is then built from the request data, not from the reply.
@@ -1180,7 +1180,7 @@ namespace plugins
                     {
                         resposta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>" +
                                    "<CancelarNfseResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\">" +
-                                        MontaRetCancelamento(orig.ToString(), envio) +
+                                        MontaRetCancelamento(orig, envio) +
                                    "</CancelarNfseResposta>";
                     }
                     else
@@ -2075,7 +2075,7 @@ namespace plugins
                 "<soapenv:Header/>" +
                    "<soapenv:Body>" +
                       "<nfse:ConsultarLoteRpsRequest>" +
-                        "<nfseCabecMsg><![CDATA[<cabecalho versao=\"2.04\" xmlns=\"http://www.giss.com.br/cabecalho-v2_04.xsd\"><versaoDados>2.04</versaoDados></cabecalho>]]></nfseCabecMsg>" +
+                        "<nfseCabecMsg><![CDATA[" + CABECALHO + "]]></nfseCabecMsg>" +
                          "<nfseDadosMsg><![CDATA[" + xmlEnvio + "]]></nfseDadosMsg>" +
                       "</nfse:ConsultarLoteRpsRequest>" +
                    "</soapenv:Body>" +
