@@ -292,9 +292,6 @@ namespace plugins
             arqEnvioTrad = arqEnvioTrad.Replace("<?xml version=\"1.0\"?>", "");
 
             // Construtor da tag 
-            XmlNamespaceManager manager = new XmlNamespaceManager(xml.NameTable);
-            manager.AddNamespace("ns", "http://www.abrasf.org.br/nfse.xsd");
-            manager.AddNamespace("tipos", "http://www.giss.com.br/tipos-v2_04.xsd");
             XmlNode envCancelamento = xml.DocumentElement;
             // Every attribute the serializer put on the root, including xsi/xsd and its default
             // namespace, is removed. Only the three declarations below are kept. The root
@@ -670,8 +667,6 @@ namespace plugins
 
                         if (values.Count > 0)
                         {
-                            dest.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.TomadorServico.Contato = new tcContato();
-
                             // This replaces the Contato created above. An empty contact list keeps
                             // the empty tcContato created earlier.
                             dest.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.TomadorServico.Contato = new tcContato()
@@ -864,7 +859,6 @@ namespace plugins
            
             // Nota Fiscal de Serviços de Rotina: finNFSe = 0.
             valoresDest.IBSCBS.finNFSe = TSRTCFinNFSe.Item0;
-            valoresDest.IBSCBS.finNFSe = TSRTCFinNFSe.Item0;
 
             // indFinal = 1 - sim, consumidor final.
             valoresDest.IBSCBS.indFinal = TSRTCIndFinal.Item0;
@@ -1030,7 +1024,6 @@ namespace plugins
                 {
                     if (mensagemRetorno != null && mensagemRetorno.Count > 0)
                     {
-                        mensagemRetorno = origXml.GetElementsByTagName("MensagemRetorno", "*");
                         string listaMsgRetorno = "";
                         foreach (XmlNode msg in mensagemRetorno)
                         {
@@ -1307,7 +1300,6 @@ namespace plugins
                 respPrefeitura.LoadXml(respPref);
 
                 XmlNodeList resp = null;
-                XmlNodeList respDataLote = respPrefeitura.GetElementsByTagName("DataEmissao", "*");
                 XmlNodeList respData = respPrefeitura.GetElementsByTagName("DataEmissao", "*");
                 XmlNodeList respNumero = respPrefeitura.GetElementsByTagName("Numero", "*");
                 XmlNodeList respCompNfse = respPrefeitura.GetElementsByTagName("CompNfse", "*");
@@ -1399,13 +1391,10 @@ namespace plugins
                 XmlDocument respPrefeitura = new XmlDocument();
                 respPrefeitura.LoadXml(respPref);
                 XmlNodeList arqMensagem = respPrefeitura.GetElementsByTagName("ListaMensagemRetorno", "*");
-                XmlNodeList arqMensagemRetorno = respPrefeitura.GetElementsByTagName("MensagemRetorno", "*");
-                XmlNodeList respDataLote = respPrefeitura.GetElementsByTagName("DataEmissao", "*");
                 XmlNodeList respData = respPrefeitura.GetElementsByTagName("DataEmissao", "*");
                 XmlNodeList respNumero = respPrefeitura.GetElementsByTagName("Numero", "*");
                 XmlNodeList respCodigoVerificacao = respPrefeitura.GetElementsByTagName("CodigoVerificacao", "*");
                 XmlNodeList respIdRps = respPrefeitura.GetElementsByTagName("IdentificacaoRps", "*");
-                XmlNodeList respSimples = respPrefeitura.GetElementsByTagName("OptanteSimplesNacional", "*");
                 String respListaMsgRetorno = "";
 
                 if (respNumero != null && respNumero.Count > 0)
@@ -1485,22 +1474,17 @@ namespace plugins
                 string idEnvio = envio.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.Item + "." + envio.ConsultarNfseFaixaEnvio.Faixa.NumeroNfseInicial;
                 StreamReader arqEnvio = new System.IO.StreamReader(Path.Combine("lotes", idEnvio));
                 string NumeroRps = arqEnvio.ReadLine();
-                string valorRps = arqEnvio.ReadLine();
                 arqEnvio.Close();
                 XmlDocument respPrefeitura = new XmlDocument();
                 XmlNodeList resp = null;
-                XmlNodeList respDataLote = null;
                 XmlNodeList respData = null;
                 XmlNodeList respNumero = null;
                 XmlNodeList respCodigoVerificacao = null;
-                XmlNodeList respSimples = null;
                 respPrefeitura.LoadXml(respPref);
 
                 respData = respPrefeitura.GetElementsByTagName("DataEmissao", "*");
-                respDataLote = respPrefeitura.GetElementsByTagName("DataEmissao", "*");
                 respNumero = respPrefeitura.GetElementsByTagName("Numero", "*");
                 respCodigoVerificacao = respPrefeitura.GetElementsByTagName("CodigoVerificacao", "*");
-                respSimples = respPrefeitura.GetElementsByTagName("OptanteSimplesNacional", "*");
                 String respListaMsgRetorno = "";
 
                 if (respNumero != null && respNumero.Count > 0)
